@@ -1,0 +1,17 @@
+public class Common
+{
+    /// <summary>
+    /// Which theme Audio.PlayTheme plays; None stops the music.
+    /// </summary>
+    public enum StateMusic
+    {
+        None,
+        Menu,
+        Game,
+        GameNotPrelude,
+        Continue,
+        Gameover
+    }
+
+    public static StateMusic stateMusicBG = StateMusic.None;
+}

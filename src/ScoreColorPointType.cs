@@ -1,0 +1,6 @@
+public enum ScoreColorPointType
+{
+    Blue,
+    Special,
+    Heart
+}
