@@ -61,7 +61,7 @@ public class Segments
     /// </summary>
     static Content makePiece(int level, int index)
     {
-        int count = 1 + level / 6;
+        int count = 2 + level / 6;
         int kinds = System.Math.Min(typesByDifficulty.Length, 2 + level / 5);
         Obstacle[] obstacles = new Obstacle[count];
         ScorePoint[] points = new ScorePoint[count];

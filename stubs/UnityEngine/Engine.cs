@@ -123,7 +123,11 @@ namespace UnityEngine
         /// <summary>Forgets every object, timer, saved value, line printed and platform, for the next test.</summary>
         public static void Clear()
         {
-            foreach (GameObject go in objects.ToList()) go.destroyed = true;
+            foreach (GameObject go in objects.ToList())
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear();
             timers.Clear();
             coroutines.Clear();

@@ -67,6 +67,11 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+        }
     }
 
     public class GameObject : Object
@@ -125,6 +130,11 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
                 Engine.Call(b, methodName, value);
+        }
+
+        public static GameObject Find(string name)
+        {
+            return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
 
         public static GameObject FindWithTag(string tag)
