@@ -114,6 +114,11 @@ public class GameData
         return ObscuredPrefs.GetBool("purchasedNoAds", false);
     }
 
+    public void setUserPurchasedAds()
+    {
+        ObscuredPrefs.SetBool("purchasedNoAds", true);
+    }
+
     /// <summary>
     /// Counts down one step; true when the countdown ends, which starts it again.
     /// </summary>

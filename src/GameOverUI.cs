@@ -361,6 +361,11 @@ public class GameOverUI : MonoBehaviour {
 	}
 	
 	public void Share(){
+		InGameUI.instance.DisableUI();
+		EventManager.fbShare(0);
+		MMS_API.instance.Share(GameData.instance.GetScore());
+		// ShareDelay brings the UI and the button back.
+		Invoke("ShareDelay", 1f);
 	}
 
 
@@ -386,6 +391,8 @@ public class GameOverUI : MonoBehaviour {
 		Invoke ("EnableUI",0.5f);
 
 		leaderboardBtn.GetComponent<UISprite>().enabled = true;
+		EventManager.showLeaderboards();
+		GameService.instance.showLeaderboards();
 	}
 	private void CallbackUpdateHeartData(){
 		heartNum.text = PlayerData.currentHearts.ToString();

@@ -117,6 +117,7 @@ public class PauseMenuUI : MonoBehaviour {
 		startCountDown = false;
 		// The countdown stays paused while the ad is in progress.
 		MMS_API.instance.isInContinueMenu = true;
+		RewardAd.instance.ShowRewardedAd();
 	}
 
 	
@@ -146,6 +147,8 @@ public class PauseMenuUI : MonoBehaviour {
 		countTimer = maxTime;
 		startCountDown = false;
 		Audio.instance.PlaySound(Audio.instance.click);
+		MMS_API.instance.isInContinueMenu = true;
+		MMS_API.instance.InviteFriends();
 	}
 	public void facebookInviteFailed(string n) {
 		ContinueCountdown();

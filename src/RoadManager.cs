@@ -499,7 +499,8 @@ public class RoadManager : MonoBehaviour {
         for (int i = 0; i < scorePointsPlaced.Count; i++) {
             Transform[] removeScorePoint = scorePointsPlaced[i];
             foreach (Transform content in removeScorePoint) {
-                PoolManager.Pools["ScoreItems"].Despawn(content);
+                // Hearts carry no MusicScale and go back to their own pool, as in removeOldContent.
+                PoolManager.Pools[content.GetComponent<MusicScale>() == null ? "HeartItems" : "ScoreItems"].Despawn(content);
             }
         }
         obstaclesPlaced.Clear();

@@ -40,7 +40,17 @@ public class StoreMenuUI : MonoBehaviour {
 	void enableGOTOPlayAnimation () {
 	}
 	
+	/// <summary>
+	/// Shows the hearts count, then the buy buttons pop in from zero scale 0.2 s apart and home slides
+	/// in from one screen width to the right, as the settings' toggles do.
+	/// </summary>
 	public void OnPlayAnimation () {
+		init();
+		GameObject[] buttons = { buyHearts10, buyHearts25, buyHearts100, noAds, watch, invite };
+		for (int i = 0; i < buttons.Length; i++) {
+			iTween.ScaleFrom(buttons[i], iTween.Hash("scale", Vector3.zero, "islocal", true, "time", 1f, "easetype", iTween.EaseType.easeInOutQuad, "delay", 0.2f * (i + 1)));
+		}
+		iTween.MoveFrom(home, iTween.Hash("position", new Vector3(ScreenResolution.instance.screenWidth, home.transform.localPosition.y, 0), "islocal", true, "time", 1f, "easetype", iTween.EaseType.easeInOutQuad, "delay", 0.2f));
 	}
 	
 	public void init() {
@@ -52,18 +62,29 @@ public class StoreMenuUI : MonoBehaviour {
 	}
 	
 	public void CheckIAP () {
+		if (GameData.instance.hasUserPurchasedAds()) {
+			BoughtAds();
+		} else {
+			UnBoughtAds();
+		}
 	}
 	
 	
 	public void BuyNoAds() {
+		MMS_API.instance.BuyNoAds();
 	}
 	public void BuyHeart10() {
+		MMS_API.instance.BuyHearts(10);
 	}
 	public void BuyHeart25() {
+		MMS_API.instance.BuyHearts(25);
 	}
 	public void BuyHeart100() {
+		MMS_API.instance.BuyHearts(100);
 	}
 	public void WatchFreeVideo() {
+		MMS_API.instance.isInContinueMenu = false;
+		RewardAd.instance.ShowRewardedAd();
 	}
 	
 	public void UpdatePrices(Hashtable prices) {
@@ -92,6 +113,8 @@ public class StoreMenuUI : MonoBehaviour {
 	}
 	
 	public void InviteFriends () {
+		MMS_API.instance.isInContinueMenu = false;
+		MMS_API.instance.InviteFriends();
 	}
 	
 	//Delegates
