@@ -146,6 +146,7 @@ public static class Scenes
         ui.localScale = Vector3.one * (2f / 1920);
         uiCamera = With<Camera>("UICamera", ui);
         uiCamera.orthographicSize = 1;
+        uiCamera.transform.position = new Vector3(0, 0, -10);
         With<UIPanel>("Overlay", ui).tag = "Overlay";
 
         NotificationUI n = With<NotificationUI>("Notification", ui);

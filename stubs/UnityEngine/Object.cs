@@ -113,10 +113,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-        public T[] GetComponentsInChildren<T>()
-        {
-            return transform.Walk().SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
-        }
 
         public void SetActive(bool value)
         {
