@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using PathologicalGames;
 using UnityEngine;
 using Xunit;
@@ -101,6 +103,18 @@ public class GameTests : Play
         Assert.Same(Road.roadTexture[1], Road.lineMaterial.GetTexture("_MainTex"));
         Assert.Contains(Road.lineMaterialOverlay.GetTexture("_MainTex"), Road.road_lights);
         Assert.True(RoadManager.running);
+    }
+
+    [Fact]
+    public void AHeartLeftOnTheRoadGoesBackToItsPoolAtAReplay()
+    {
+        Game();
+        Transform heart = Spawn("HeartItems", Road.heartItemPrefab, new Vector3(50, 50, 0));
+        FieldInfo placed = typeof(RoadManager).GetField("scorePointsPlaced", BindingFlags.NonPublic | BindingFlags.Instance);
+        ((List<Transform[]>)placed.GetValue(Road)).Add(new[] { heart });
+        Road.reset();
+        Assert.False(heart.gameObject.activeSelf);
+        Assert.DoesNotContain(Engine.log, line => line.StartsWith("error:"));
     }
 
     [Fact]

@@ -36,7 +36,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1;
         double playStart = double.NaN;
 
         public void Play()

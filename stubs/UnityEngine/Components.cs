@@ -38,7 +38,6 @@ namespace UnityEngine
     }
 
     public class Texture : Object { }
-    public class Texture2D : Texture { }
     public class Sprite : Object { }
     public class Shader : Object { public static void WarmupAllShaders() { } }
 
@@ -49,9 +48,7 @@ namespace UnityEngine
         readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         public void SetTexture(string property, Texture texture) { textures[property] = texture; }
         public Texture GetTexture(string property) { textures.TryGetValue(property, out Texture t); return t; }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } }
         public void SetColor(string property, Color color) { colors[property] = color; }
-        public Color GetColor(string property) { return colors.TryGetValue(property, out Color c) ? c : Color.white; }
         public void SetTextureOffset(string property, Vector2 offset) { offsets[property] = offset; }
         public Vector2 GetTextureOffset(string property) { offsets.TryGetValue(property, out Vector2 v); return v; }
     }
@@ -74,14 +71,14 @@ namespace UnityEngine
     public class Canvas : Behaviour { public int sortingOrder; }
 
     public class Collider : Component { public bool enabled = true; }
-    public class BoxCollider : Collider { public Vector3 size = Vector3.one; }
+    public class BoxCollider : Collider { }
 
-    public class Rigidbody2D : Component { public bool isKinematic; }
+    public class Rigidbody2D : Component { }
+
 
     public class Collider2D : Component
     {
         public bool enabled = true;
-        public bool isTrigger = true;
         public Vector2 offset;
 
         internal Vector3 center

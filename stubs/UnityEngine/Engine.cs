@@ -166,8 +166,6 @@ namespace UnityEngine
             timers.Add(new Timer { at = now + delay, owner = owner, action = action });
         }
 
-        internal static void Cancel(MonoBehaviour owner) { timers.RemoveAll(t => t.owner == owner); }
-
         internal static void StepCoroutine(Coroutine c)
         {
             if (c.owner.destroyed || !c.routine.MoveNext()) { coroutines.Remove(c); return; }

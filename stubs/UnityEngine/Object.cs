@@ -80,7 +80,6 @@ namespace UnityEngine
         internal bool activeSelfValue = true, keepOnLoad, prefab;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -176,8 +175,6 @@ namespace UnityEngine
             Engine.Schedule(time, this, () => Engine.Call(this, methodName, null));
         }
 
-        public void CancelInvoke() { Engine.Cancel(this); }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             Coroutine c = new Coroutine { owner = this, routine = routine };
@@ -185,8 +182,6 @@ namespace UnityEngine
             Engine.StepCoroutine(c);
             return c;
         }
-
-        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -231,7 +226,6 @@ namespace UnityEngine
 
         public Transform root { get { return parentValue == null ? this : parentValue.root; } }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         internal IEnumerable<Transform> Walk()
@@ -242,8 +236,6 @@ namespace UnityEngine
         }
 
         internal void Detach(Transform child) { children.Remove(child); }
-
-        public Transform Find(string childName) { return children.FirstOrDefault(c => c.name == childName); }
 
         public Vector3 lossyScale { get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); } }
 

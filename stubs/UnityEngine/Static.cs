@@ -36,7 +36,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string loadedLevelName { get { return Engine.scene; } }
         /// <summary>Loads the scene at the end of the frame.</summary>
         public static void LoadLevel(string name) { Engine.RequestScene(name); }
         public static void OpenURL(string url) { Engine.Print("open url: " + url); }
@@ -56,13 +55,7 @@ namespace UnityEngine
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
         public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) ? (int)v : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0) { return values.TryGetValue(key, out object v) ? (float)v : defaultValue; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
-        public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) ? (string)v : defaultValue; }
-        public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 
     public static class Handheld
@@ -72,9 +65,8 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int level = 2;
-        public static int GetQualityLevel() { return level; }
-        public static void SetQualityLevel(int index) { level = index; }
+        /// <summary>The device's quality level: the highest the game tells apart.</summary>
+        public static int GetQualityLevel() { return 2; }
     }
 
     public static class Social
