@@ -361,10 +361,10 @@ public class GameOverUI : MonoBehaviour {
 	}
 	
 	public void Share(){
-		InGameUI.instance.DisableUI();
+		DisableUI();
 		EventManager.fbShare(0);
 		MMS_API.instance.Share(GameData.instance.GetScore());
-		// ShareDelay brings the UI and the button back.
+		// ShareDelay brings the UI back.
 		Invoke("ShareDelay", 1f);
 	}
 
