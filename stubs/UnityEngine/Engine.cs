@@ -79,15 +79,16 @@ namespace UnityEngine
             now += dt;
             Time.deltaTime = dt;
             Debug.lines.Clear();
-            List<Behaviour> all = SceneObjects().SelectMany(g => g.GetComponents<Behaviour>()).ToList();
+            List<GameObject> scene = SceneObjects();
+            List<Behaviour> all = scene.SelectMany(g => g.GetComponents<Behaviour>()).ToList();
             foreach (Behaviour b in all)
-                if (!b.destroyed && b.awoken && !b.started && b.isActiveAndEnabled && b.gameObject.inScene)
+                if (!b.destroyed && b.awoken && !b.started && b.isActiveAndEnabled)
                 {
                     b.started = true;
                     Call(b, "Start", null);
                 }
             Each(all, "FixedUpdate");
-            Triggers();
+            Triggers(scene);
             Each(all, "Update");
             foreach (Timer t in timers.Where(t => t.at <= now + 1e-6).OrderBy(t => t.at).ToList())
             {
@@ -110,25 +111,20 @@ namespace UnityEngine
         static void Each(List<Behaviour> all, string method)
         {
             foreach (Behaviour b in all)
-                if (!b.destroyed && b.started && b.isActiveAndEnabled && b.gameObject.inScene) Call(b, method, null);
+                if (!b.destroyed && b.started && b.isActiveAndEnabled) Call(b, method, null);
         }
 
         /// <summary>Sends OnApplicationPause(paused) to every active behaviour, as the OS sends the app to the background and back.</summary>
         public static void Pause(bool paused)
         {
-            foreach (Behaviour b in SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Behaviour>()).ToList())
+            foreach (Behaviour b in SceneObjects().SelectMany(g => g.GetComponents<Behaviour>()).ToList())
                 if (b.isActiveAndEnabled) Call(b, "OnApplicationPause", paused);
         }
 
         /// <summary>Forgets every object, timer, saved value, line printed and platform, for the next test.</summary>
         public static void Clear()
         {
-            foreach (GameObject go in objects.ToList())
-            {
-                go.destroyed = true;
-                foreach (Component c in go.components) c.destroyed = true;
-            }
-            objects.Clear();
+            foreach (GameObject go in objects.ToList()) DestroyObject(go);
             timers.Clear();
             coroutines.Clear();
             touching.Clear();
@@ -144,7 +140,7 @@ namespace UnityEngine
             Random.InitState(0);
         }
 
-        internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(g => g.inScene).ToList(); }
+        internal static List<GameObject> SceneObjects() { return objects.Where(g => g.inScene).ToList(); }
 
         internal static void Register(GameObject go) { objects.Add(go); }
 
@@ -273,22 +269,22 @@ namespace UnityEngine
             return value;
         }
 
-        static void Triggers()
+        static void Triggers(List<GameObject> scene)
         {
-            List<Collider2D> colliders = SceneObjects().Where(g => g.activeInHierarchy)
+            List<Collider2D> colliders = scene.Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
-            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            HashSet<(Collider2D, Collider2D)> overlapping = new HashSet<(Collider2D, Collider2D)>();
             foreach (Collider2D mover in colliders.Where(c => c.GetComponent<Rigidbody2D>() != null).ToList())
                 foreach (Collider2D other in colliders)
                 {
                     if (other.gameObject == mover.gameObject || !mover.Overlaps(other)) continue;
-                    now.Add((mover, other));
+                    overlapping.Add((mover, other));
                     if (touching.Contains((mover, other))) continue;
                     if (mover.gameObject.activeInHierarchy) mover.SendMessage("OnTriggerEnter2D", other);
                     if (other.gameObject.activeInHierarchy) other.SendMessage("OnTriggerEnter2D", mover);
                 }
             touching.Clear();
-            touching.UnionWith(now);
+            touching.UnionWith(overlapping);
         }
     }
 }
