@@ -1,4 +1,4 @@
-// The example: loads the main menu, then reads typed commands, one a line, and does the engine's part
+// The example: loads the main menu and runs its first frame, then reads typed commands, one a line, and does the engine's part
 // for each (taps, waits of 60 frames a second, holds, keys, the rewind slider, background/foreground).
 using System;
 using System.Globalization;
@@ -12,6 +12,7 @@ public static class Program
         UnityEngine.Random.InitState(seed >= 0 ? int.Parse(args[seed + 1]) : 0);
         Scenes.Register();
         Engine.LoadScene("MainMenu");
+        Engine.Step(Scenes.FrameTime);
         string line;
         while ((line = Console.ReadLine()) != null)
         {

@@ -1,5 +1,5 @@
-// Stand-in for the engine's ads service (an outside service): not rebuilt. It is initialized with a
-// game id, as the engine's ads setting does; Show prints "ad: ZONE" and answers Finished.
+// Stand-in for the engine's ads service (an outside service): not rebuilt. It is ready from the start,
+// with no initialization step; Show prints "ad: ZONE" and answers Finished.
 using System;
 using UnityEngine;
 
@@ -14,7 +14,7 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public enum DebugLevel { None, Error, Warning, Info, Debug }
+        public enum DebugLevel { Info }
 
         public static string gameId { get; private set; } = "ads-stand-in";
         public static bool isInitialized { get; private set; } = true;

@@ -1,11 +1,11 @@
 // Stand-in for the game engine's audio (AudioClip, AudioSource, FFTWindow): a played clip prints
-// "sound: NAME" (the speaker), plays for the clip's length, and GetSpectrumData computes the windowed
-// magnitude spectrum of the clip's samples at the current time.
+// "sound: NAME" (the speaker), plays for the clip's length, and GetSpectrumData computes the Blackman-Harris
+// windowed magnitude spectrum of the clip's samples at the current time.
 using System;
 
 namespace UnityEngine
 {
-    public enum FFTWindow { Rectangular, Triangle, Hamming, Hanning, Blackman, BlackmanHarris }
+    public enum FFTWindow { BlackmanHarris }
 
     public class AudioClip : Object
     {
@@ -67,7 +67,7 @@ namespace UnityEngine
             long end = (long)((Engine.now - playStart) * clip.frequency);
             if (loop && clip.samples > 0) end %= clip.samples;
             double[] x = new double[n];
-            for (int i = 0; i < n; i++) x[i] = clip.Sample(end - n + i, channel) * Window(window, i, n);
+            for (int i = 0; i < n; i++) x[i] = clip.Sample(end - n + i, channel) * Window(i, n);
             double[] cos = new double[n], sin = new double[n];
             for (int i = 0; i < n; i++) { cos[i] = Math.Cos(2 * Math.PI * i / n); sin[i] = Math.Sin(2 * Math.PI * i / n); }
             for (int k = 0; k < numSamples; k++)
@@ -79,18 +79,11 @@ namespace UnityEngine
             return spectrum;
         }
 
-        static double Window(FFTWindow window, int i, int n)
+        /// <summary>The Blackman-Harris window, the one the game asks for.</summary>
+        static double Window(int i, int n)
         {
             double a = 2 * Math.PI * i / (n - 1);
-            switch (window)
-            {
-                case FFTWindow.Triangle: return 1 - Math.Abs((i - (n - 1) / 2.0) / ((n - 1) / 2.0));
-                case FFTWindow.Hamming: return 0.54 - 0.46 * Math.Cos(a);
-                case FFTWindow.Hanning: return 0.5 - 0.5 * Math.Cos(a);
-                case FFTWindow.Blackman: return 0.42 - 0.5 * Math.Cos(a) + 0.08 * Math.Cos(2 * a);
-                case FFTWindow.BlackmanHarris: return 0.35875 - 0.48829 * Math.Cos(a) + 0.14128 * Math.Cos(2 * a) - 0.01168 * Math.Cos(3 * a);
-                default: return 1;
-            }
+            return 0.35875 - 0.48829 * Math.Cos(a) + 0.14128 * Math.Cos(2 * a) - 0.01168 * Math.Cos(3 * a);
         }
     }
 }

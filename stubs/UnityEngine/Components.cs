@@ -79,12 +79,7 @@ namespace UnityEngine
     public class Collider2D : Component
     {
         public bool enabled = true;
-        public Vector2 offset;
-
-        internal Vector3 center
-        {
-            get { return transform.position + transform.rotation * Vector3.Scale(transform.lossyScale, offset); }
-        }
+        internal Vector3 center { get { return transform.position; } }
 
         /// <summary>Half extents of the box, or the radius twice, in world units.</summary>
         internal virtual Vector2 extents { get { return Vector2.zero; } }
@@ -137,10 +132,9 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
         internal override Vector2 extents
         {
-            get { return new Vector2(Mathf.Abs(size.x * transform.lossyScale.x) / 2, Mathf.Abs(size.y * transform.lossyScale.y) / 2); }
+            get { return new Vector2(Mathf.Abs(transform.lossyScale.x) / 2, Mathf.Abs(transform.lossyScale.y) / 2); }
         }
     }
 
