@@ -9,8 +9,10 @@ public class AlertDialog : MonoBehaviour
 
     void Start()
     {
-        // Cleared on start so the dialog never shows text left from the scene.
-        message.text = String.Empty;
+        // Cleared on start so the dialog never shows text left from the scene, unless that text is
+        // the default it keeps.
+        if (!this.useDefaulText)
+            message.text = String.Empty;
     }
 
     public void setMessage(string msg)

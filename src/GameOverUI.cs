@@ -65,8 +65,8 @@ public class GameOverUI : MonoBehaviour {
 	
 	/// <summary>
 	/// Plays the score bar while newlives is 0 or more. Each time the bar reaches its target, one
-	/// pending life is used up. While more remain, the bar refills from 0 to 1. On the last life it
-	/// fills to addpercent, the leftover fraction.
+	/// pending life is used up, once the heart already flying has landed. While more remain, the bar
+	/// refills from 0 to 1. On the last life it fills to addpercent, the leftover fraction.
 	/// </summary>
 	void Update () {
 		if(newlives >=0){
@@ -78,8 +78,8 @@ public class GameOverUI : MonoBehaviour {
 			overlayBar.fillAmount = Mathf.Lerp(overlayBar.fillAmount,percent,Time.deltaTime/speed);
 			
 			// A snap threshold of 0.03 ends the lerp, which would otherwise only approach the
-			// target.
-			if(Mathf.Abs(overlayBar.fillAmount - percent) < 0.03f){
+			// target. A heart still in flight is not sent back to its start.
+			if(!playAnimHeart && Mathf.Abs(overlayBar.fillAmount - percent) < 0.03f){
 				overlayBar.fillAmount = percent;
 				newlives--;
 				// Each completed bar sends a heart flying from its original position toward the
@@ -299,7 +299,7 @@ public class GameOverUI : MonoBehaviour {
 	/// whichever ends last. EndAnimationButton mirrors this check.
 	/// </summary>
 	private void EndAnimationFlyHeart(){
-		if(!playAnimButton){
+		if(!playAnimButton && !playAnimHeart){
 			InGameUI.instance.EnableUI();
 		}
 	}

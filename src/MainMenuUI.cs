@@ -59,8 +59,10 @@ public class MainMenuUI : MonoBehaviour {
 		TransitionScene.instance.TransitionIn(ActiveSideMenu, 5);
 
 		// for test
-		PlayerData.currentHearts = 1000;
-		GameData.instance.IncreaseHearts(1);
+		if (SceneManager.debugMode) {
+			PlayerData.currentHearts = 1000;
+			GameData.instance.IncreaseHearts(1);
+		}
 	}
 	
 	public void ActiveSideMenu()

@@ -7,7 +7,8 @@ using UnityEngine;
 public class NotificationUI : MonoBehaviour {
 	public delegate void CallbackNotification ();
 	/// <summary>
-	/// Only one callback is held at a time. A later AddNotification with a callback replaces it.
+	/// Only one callback is held at a time. A later AddNotification with a callback replaces it, and
+	/// one without drops it.
 	/// </summary>
 	public event CallbackNotification callback;
 	
@@ -43,6 +44,8 @@ public class NotificationUI : MonoBehaviour {
 	private void StartAnim () {
 		// When a popup is already open, only the content changes and the pop-in is not replayed.
 		if (!inNotification) {
+			// A closed reward's pending Disable would hide this new popup.
+			CancelInvoke("Disable");
 			popup.transform.localScale = new Vector3(1, 0, 1);		
 			TweenScale.Begin(popup, 0.25f, Vector3.one);
 			gameObject.GetComponent<UIPanel>().alpha = 0.1f;
@@ -123,6 +126,7 @@ public class NotificationUI : MonoBehaviour {
 		okButtonMiddle.gameObject.SetActive(true);
 		okButton.gameObject.SetActive(false);
 		cancelButton.gameObject.SetActive (false);
+		callback = null;
 		inNotification = true;
 	}
 	

@@ -154,12 +154,11 @@ public class PauseMenuUI : MonoBehaviour {
 		ContinueCountdown();
 	}	
 	public void facebookInvitesSucceeded(int hearts) {
-		// Zero hearts leaves the countdown paused.
+		// The countdown resumes once the thank-you is closed. Zero hearts leaves it paused.
 		if(hearts > 0) {
 			GameData.instance.IncreaseHearts(hearts);
 			NotificationUI.instance.AddNotification(MessageCustom.instance.THANK_YOU_FOR_SHARING_I_ADDED_HEARTS +" "+ hearts,ContinueCountdown);
 			heartsText();
-			ContinueCountdown();
 		}
 	}
 }

@@ -36,7 +36,7 @@ public class RewardAd : MonoBehaviour
             log("ready");
             ShowOptions options = new ShowOptions();
             options.resultCallback = HandleShowResult;
-            Advertisement.Show("rewardedVideo", options);
+            Advertisement.Show(zone, options);
             return true;
         }
         else

@@ -425,10 +425,11 @@ public class RoadManager : MonoBehaviour {
     }
     /// <summary>
     /// Fills the trail with nearly identical points, each 0.0001 lower, so the drawn snake has no
-    /// zero-length pieces. historyDistances is only appended to and never cleared here.
+    /// zero-length pieces. historyDistances is cleared with it.
     /// </summary>
     public void clearHistory(Vector3 pos) {
         history.Clear();
+        historyDistances.Clear();
         for (int i = 0; i < historyLength; i++) {
             history.Insert(0, pos + new Vector3(0, -0.0001f, 0) * i);
             historyDistances.Add(0.05f);
@@ -442,6 +443,7 @@ public class RoadManager : MonoBehaviour {
     /// </summary>
     public void clearHistoryBasedOnLine(float dist) {
         history.Clear();
+        historyDistances.Clear();
 
         int garbage;
         Vector3 old = Vector3.zero;
@@ -680,6 +682,7 @@ public class RoadManager : MonoBehaviour {
         isBlinking = false;
         indexBlinking = 0;
         lineMaterialOverlay.SetTexture("_MainTex", oldBlink);
+        lineMaterialOverlay.SetColor("_Color", Color.white);
     }
     /// <summary>
     /// The slider value scales up to maxRewind (14 units) back from the crash point.
@@ -833,7 +836,7 @@ public class RoadManager : MonoBehaviour {
         this.Invoke("pauseWithMusic", 0.1f);
 
         road = new VectorLine("road", pointsToDraw, lineMaterialOverlay, unitsToPixels(5), LineType.Continuous, Joins.Weld);
-        roadOverlay = new VectorLine("roadOverlay", pointsToDraw, lineMaterial, unitsToPixels(5), LineType.Continuous, Joins.Weld);
+        roadOverlay = new VectorLine("roadOverlay", new List<Vector3>(pointsToDraw), lineMaterial, unitsToPixels(5), LineType.Continuous, Joins.Weld);
         
         this.Invoke("loadStartUI", 0.2f);
     }

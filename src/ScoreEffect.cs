@@ -88,7 +88,7 @@ public class ScoreEffect : MonoBehaviour
                     // Each round starts scaling 0.04 seconds after the last and starts fading 0.04
                     // seconds after its own scale.
                     LeanTween.scale(rounds[0], Vector3.one * size, time).setEase(LeanTweenType.easeOutExpo).setDelay(0f);
-                    LeanTween.alpha(rounds[0], 0, time).setEase(LeanTweenType.easeOutExpo).setDelay(0.2f);
+                    LeanTween.alpha(rounds[0], 0, time).setEase(LeanTweenType.easeOutExpo).setDelay(0.04f);
 
                     LeanTween.scale(rounds[1], Vector3.one * size, time).setEase(LeanTweenType.easeOutExpo).setDelay(0.04f);
                     LeanTween.alpha(rounds[1], 0, time).setEase(LeanTweenType.easeOutExpo).setDelay(0.08f);

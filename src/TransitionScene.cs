@@ -39,10 +39,11 @@ public class TransitionScene : MonoBehaviour
                 transitionIn = false;
                 if (CallbackAfterTransit != null)
                 {
-                    // The event is cleared after firing so callbacks run once and are not carried
-                    // into the next transition.
-                    CallbackAfterTransit();
+                    // The event is cleared before firing so callbacks run once and are not carried
+                    // into the next transition, while one a callback registers is kept.
+                    CallBackAfterTransitDelegate done = CallbackAfterTransit;
                     CallbackAfterTransit = null;
+                    done();
                 }
             }
         }
@@ -55,8 +56,9 @@ public class TransitionScene : MonoBehaviour
                 panel.alpha = 0;
                 if (CallbackAfterTransit != null)
                 {
-                    CallbackAfterTransit();
+                    CallBackAfterTransitDelegate done = CallbackAfterTransit;
                     CallbackAfterTransit = null;
+                    done();
                 }
             }
         }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using PathologicalGames;
 using UnityEngine;
+using Vectrosity;
 using Xunit;
 
 public class GameTests : Play
@@ -45,6 +46,8 @@ public class GameTests : Play
         Assert.NotEmpty(Object.FindObjectsOfType<MovingObstacle>());
         Assert.Equal("2", Text("Score"));
         Assert.NotEqual(0, layer.GetTextureOffset("_MainTex").y);
+        List<Vector3> drawn = ((VectorLine)typeof(RoadManager).GetField("road", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Road)).points3;
+        Assert.Equal(drawn.Count, drawn.Distinct().Count());
         float y = Road.player.position.y;
         Engine.PressKey(KeyCode.D);
         Wait(0.5f);
@@ -103,6 +106,9 @@ public class GameTests : Play
         Assert.Same(Road.roadTexture[1], Road.lineMaterial.GetTexture("_MainTex"));
         Assert.Contains(Road.lineMaterialOverlay.GetTexture("_MainTex"), Road.road_lights);
         Assert.True(RoadManager.running);
+        Wait(1);
+        Assert.Same(Road.roadTexture[1], Road.lineMaterialOverlay.GetTexture("_MainTex"));
+        Assert.Equal(1, Road.lineMaterialOverlay.GetColor("_Color").a);
     }
 
     [Fact]
@@ -214,6 +220,7 @@ public class GameTests : Play
     {
         PlayerData.currentHearts = 3;
         Game();
+        InGameUI.instance.GameoverMenu.lives.transform.localPosition = new Vector3(2000, 600, 0);
         Tap("Start");
         GameData.instance.IncreaseScore(600);
         Wait(5);
@@ -221,7 +228,7 @@ public class GameTests : Play
         Assert.Equal(Text("GameOverScore"), Text("Best"));
         Assert.True(Printed("leaderboard: no scores") || Printed("XXXX - post Score successful: True"));
         Assert.True(Printed("ad: default"));
-        Wait(6);
+        Wait(9);
         Assert.Equal(5, PlayerData.currentHearts);
         Assert.Equal("5", Text("Lives"));
         Assert.True(Played("gameover_FullHeart"));

@@ -7,11 +7,13 @@ public class MainMenuTests : Play
     [Fact]
     public void OpeningPlaysThemeRunsIntroAndGivesInputBack()
     {
+        PlayerData.currentHearts = 3;
         Engine.LoadScene("MainMenu");
         Wait(0.1f);
         Assert.False(NotificationUI.instance.isEnableUI);
         Wait(1);
         Assert.True(Played("theme_Menu"));
+        Assert.Equal(3, PlayerData.currentHearts);
         Assert.True(Active("SideMenu"));
         Assert.Equal(2, Object.FindObjectsOfType<ParticleAdjust>().Length + Object.FindObjectsOfType<ParticleAutoDestruct>().Length);
         Assert.Equal(4, Object.FindObjectsOfType<UISprite>().Count(s => s.name.StartsWith("Single_tail")));

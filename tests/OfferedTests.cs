@@ -34,6 +34,7 @@ public class OfferedTests : Play
         Assert.False(Active("Yes") || Active("No") || Active("OK"));
         n.AddNotification("Plain");
         Tap("Yes");
+        Tap("OK");
         Assert.Equal(1, calls);
 
         n.Reward();
@@ -61,9 +62,12 @@ public class OfferedTests : Play
         Wait(1);
         Assert.Equal(0, overlay.alpha);
         Assert.Equal(2, calls);
+        TransitionScene.instance.TransitionIn(() => TransitionScene.instance.TransitionOut(() => TransitionScene.instance.TransitionIn(() => calls++, 5), 5), 5);
+        Wait(3);
+        Assert.Equal(3, calls);
         overlay.gameObject.SetActive(false);
         TransitionScene.instance.TransitionIn(() => calls++, 5);
-        Assert.Equal(3, calls);
+        Assert.Equal(4, calls);
     }
 
     [Fact]
@@ -99,6 +103,7 @@ public class OfferedTests : Play
         RewardAd.instance.setCallback(handler);
         Assert.True(RewardAd.instance.ShowRewardedAd());
         Assert.Equal("success", handler.answer);
+        Assert.True(Printed("ad: " + RewardAd.instance.zone));
         Advertisement.answer = ShowResult.Skipped;
         RewardAd.instance.ShowRewardedAd();
         Assert.Equal("The ad was skipped before reaching the end.", handler.answer);
@@ -125,6 +130,12 @@ public class OfferedTests : Play
         dialog.close();
         Assert.False(dialog.gameObject.activeSelf);
         dialog.gameObject.AddComponent<LinkToGame>().click();
+        AlertDialog rating = new GameObject("Rating").AddComponent<AlertDialog>();
+        rating.message = rating.gameObject.AddComponent<UnityEngine.UI.Text>();
+        rating.message.text = "Enjoying the game?";
+        rating.useDefaulText = true;
+        Wait(0.1f);
+        Assert.Equal("Enjoying the game?", rating.message.text);
         Assert.True(Printed("open url: " + LinkToGame.androidLink));
     }
 

@@ -7,6 +7,7 @@ public class StoreTests : Play
 {
     static void OpenStore()
     {
+        PlayerData.currentHearts = 10;
         MainMenu();
         Tap("Store");
         Wait(0.6f);
@@ -16,7 +17,7 @@ public class StoreTests : Play
     public void StoreOpensWithHeartsAndAnimatedButtons()
     {
         OpenStore();
-        Assert.Equal("1001", Text("StoreHearts"));
+        Assert.Equal("10", Text("StoreHearts"));
         Assert.Equal(0, GameObject.Find("Invite").transform.localScale.x, 2);
         Wait(1.6f);
         Assert.Equal(1, GameObject.Find("Invite").transform.localScale.x, 2);
@@ -27,12 +28,12 @@ public class StoreTests : Play
     {
         OpenStore();
         Tap("Watch");
-        Assert.True(Printed("ad: rewardedVideo"));
-        Assert.Equal("1003", Text("StoreHearts"));
+        Assert.True(Printed("ad: rewardedVideoZone"));
+        Assert.Equal("12", Text("StoreHearts"));
         Advertisement.answer = ShowResult.Skipped;
         Tap("Watch");
         Assert.Equal("The ad was skipped before reaching the end.", Text("NotificationText"));
-        Assert.Equal(1003, PlayerData.currentHearts);
+        Assert.Equal(12, PlayerData.currentHearts);
     }
 
     [Fact]
@@ -44,7 +45,7 @@ public class StoreTests : Play
         Tap("OK");
         Wait(0.5f);
         Tap("NoAds");
-        Assert.Equal(1001, PlayerData.currentHearts);
+        Assert.Equal(10, PlayerData.currentHearts);
         Assert.False(GameData.instance.hasUserPurchasedAds());
         Assert.Equal("Unlock", Text("NoAdsText"));
     }
@@ -55,7 +56,7 @@ public class StoreTests : Play
         AppStore.AnswerPaid(true);
         OpenStore();
         Tap("Hearts25");
-        Assert.Equal("1026", Text("StoreHearts"));
+        Assert.Equal("35", Text("StoreHearts"));
         Tap("NoAds");
         Assert.Equal("Purchased", Text("NoAdsText"));
         Assert.Equal("refused: NoAds is disabled", Tap("NoAds"));
@@ -87,7 +88,7 @@ public class StoreTests : Play
         Tap("Invite");
         Assert.True(Printed("analytics: friendsInvited {result=4}"));
         Assert.Equal(MessageCustom.instance.THANK_YOU_FOR_SHARING_I_ADDED_HEARTS + " 4", Text("NotificationText"));
-        Assert.Equal("1005", Text("StoreHearts"));
+        Assert.Equal("14", Text("StoreHearts"));
     }
 
     [Fact]
@@ -108,6 +109,9 @@ public class StoreTests : Play
         Facebook.SignIn(2);
         Tap("InviteFriends");
         Assert.Equal(5, PlayerData.currentHearts);
+        Wait(5.5f);
+        Assert.True(Active("ContinueMenu"));
+        Tap("OK");
         Wait(5.5f);
         Assert.True(Active("GameOver"));
     }

@@ -49,6 +49,7 @@ namespace UnityEngine
         public void SetTexture(string property, Texture texture) { textures[property] = texture; }
         public Texture GetTexture(string property) { textures.TryGetValue(property, out Texture t); return t; }
         public void SetColor(string property, Color color) { colors[property] = color; }
+        public Color GetColor(string property) { return colors[property]; }
         public void SetTextureOffset(string property, Vector2 offset) { offsets[property] = offset; }
         public Vector2 GetTextureOffset(string property) { offsets.TryGetValue(property, out Vector2 v); return v; }
     }

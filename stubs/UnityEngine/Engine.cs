@@ -12,7 +12,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        class Timer { public double at; public MonoBehaviour owner; public Action action; }
+        class Timer { public double at; public MonoBehaviour owner; public string name; public Action action; }
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -92,7 +92,7 @@ namespace UnityEngine
             Each(all, "Update");
             foreach (Timer t in timers.Where(t => t.at <= now + 1e-6).OrderBy(t => t.at).ToList())
             {
-                timers.Remove(t);
+                if (!timers.Remove(t)) continue;
                 if (t.owner == null && (object)t.owner != null) continue;
                 t.action();
             }
@@ -157,9 +157,14 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.owner.destroyed);
         }
 
-        internal static void Schedule(float delay, MonoBehaviour owner, Action action)
+        internal static void Schedule(float delay, MonoBehaviour owner, Action action, string name = null)
         {
-            timers.Add(new Timer { at = now + delay, owner = owner, action = action });
+            timers.Add(new Timer { at = now + delay, owner = owner, name = name, action = action });
+        }
+
+        internal static void Cancel(MonoBehaviour owner, string name)
+        {
+            timers.RemoveAll(t => t.owner == owner && t.name == name);
         }
 
         internal static void StepCoroutine(Coroutine c)

@@ -169,8 +169,10 @@ namespace UnityEngine
     {
         public void Invoke(string methodName, float time)
         {
-            Engine.Schedule(time, this, () => Engine.Call(this, methodName, null));
+            Engine.Schedule(time, this, () => Engine.Call(this, methodName, null), methodName);
         }
+
+        public void CancelInvoke(string methodName) { Engine.Cancel(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
