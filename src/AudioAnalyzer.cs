@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class AudioAnalyzer : MonoBehaviour {
 
-    public AudioAnalyzer()
-    {
-    }
-
     void Start()
     {
         // The clip plays from Start so spectrum data exists from the first frames.

@@ -4,10 +4,6 @@ public class GameLogic : MonoBehaviour {
 
     public static GameLogic instance;
 
-    public GameLogic()
-    {
-    }
-
     void Start()
     {
         // Assigned in Start, so it is null for any caller before this object starts.

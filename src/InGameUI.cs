@@ -57,7 +57,7 @@ public class InGameUI : MonoBehaviour {
 		
 		TransitionScene.instance.TransitionOut(() => { }, 1f);
 		// Deferred by 0.1 s so the other menus can finish their own start-up first.
-		base.Invoke("LoadStart",0.1f);
+		Invoke("LoadStart",0.1f);
 	}
 	
 	private Vector3 positionStore;

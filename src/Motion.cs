@@ -46,7 +46,7 @@ public class Motion : MonoBehaviour
                 tails[i].transform.parent = this.transform;
                 // Tails are spaced delta apart to the left; delta is read at Awake, so later
                 // changes do not move them.
-                tails[i].transform.localPosition = new Vector3(-delta * i, 0, 0); ;
+                tails[i].transform.localPosition = new Vector3(-delta * i, 0, 0);
                 tails[i].transform.localEulerAngles = Vector3.zero;
                 tails[i].transform.localScale = Vector3.one;
                 tails[i].name = this.gameObject.name + "_tail" + i;
@@ -63,7 +63,7 @@ public class Motion : MonoBehaviour
                 tails[i] = widget.gameObject;
 
                 tails[i].transform.parent = this.transform;
-                tails[i].transform.localPosition = new Vector3(-delta * i, 0, 0); ;
+                tails[i].transform.localPosition = new Vector3(-delta * i, 0, 0);
                 tails[i].transform.localEulerAngles = Vector3.zero;
                 tails[i].transform.localScale = Vector3.one;
                 tails[i].name = this.gameObject.name + "_tail" + i;
