@@ -67,8 +67,7 @@ public class RoadManager : MonoBehaviour {
             return PlayerPrefs.GetInt("tutorialModeFirstStart", 1) == 1;
         }
         set {
-            bool val = value;
-            PlayerPrefs.SetInt("tutorialModeFirstStart", val ? 1 : 0);
+            PlayerPrefs.SetInt("tutorialModeFirstStart", value ? 1 : 0);
         }
     }
     public static bool tutorialModeHelpScreen = false;
@@ -167,10 +166,10 @@ public class RoadManager : MonoBehaviour {
         Vector3 b = points[j];
 
         Vector3 direction = b - a;
-        // 57.29578 converts radians to degrees. The minus 90 makes a path pointing up (+y) read as
+        // Rad2Deg converts radians to degrees. The minus 90 makes a path pointing up (+y) read as
         // zero. Atan only covers -90..90, so 180 is added when x is negative. A vertical segment
         // (x == 0) divides by zero and relies on float infinity, giving 0 or -180.
-        float angle = 57.29578f * Mathf.Atan(direction.y / direction.x) - 90;
+        float angle = Mathf.Rad2Deg * Mathf.Atan(direction.y / direction.x) - 90;
         if (direction.x < 0) {
             angle += 180;
         }
@@ -819,7 +818,7 @@ public class RoadManager : MonoBehaviour {
         // 150 segments is the whole road. It is built once and there is no endless extension.
         List<Vector3> splineCurvePoints = combineSplinePoints(curvesArrays, segmentOrder, 150);
         augmentPoints(splineCurvePoints);
-        UnityEngine.MonoBehaviour.print(splineCurvePoints.Count);
+        print(splineCurvePoints.Count);
         points = makeSpline(new List<Vector3>(splineCurvePoints), 40);
         calculateDistances(points);
 
