@@ -70,9 +70,9 @@ public class Floating : MonoBehaviour
 
     private bool samePosition(Vector3 a, Vector3 b)
     {
-        Vector3 kc = a - b;
+        Vector3 diff = a - b;
         float ep = 2;
-        if (Mathf.Abs(kc.x) < ep && Mathf.Abs(kc.y) < ep)
+        if (Mathf.Abs(diff.x) < ep && Mathf.Abs(diff.y) < ep)
             return true;
         return false;
     }

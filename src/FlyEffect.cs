@@ -60,9 +60,9 @@ public class FlyEffect : MonoBehaviour {
 
     private bool samePosition(Vector3 a, Vector3 b)
     {
-        Vector3 kc = a - b;
+        Vector3 diff = a - b;
         float ep = 0.01f;
-        if (Mathf.Abs(kc.x) < ep && Mathf.Abs(kc.y) < ep)
+        if (Mathf.Abs(diff.x) < ep && Mathf.Abs(diff.y) < ep)
             return true;
         return false;
     }

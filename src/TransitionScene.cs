@@ -103,10 +103,10 @@ public class TransitionScene : MonoBehaviour
     bool FindPanel()
     {
         // Looked up on every transition because the overlay may belong to the newly loaded scene.
-        GameObject tmp = GameObject.FindWithTag("Overlay");
-        if (tmp != null)
+        GameObject overlay = GameObject.FindWithTag("Overlay");
+        if (overlay != null)
         {
-            panel = tmp.GetComponent<UIPanel>();
+            panel = overlay.GetComponent<UIPanel>();
             return true;
         }
         else
