@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Notifications, transitions and the calls the scripts offer to other code (jobs 17 to 24).</summary>
+/// <summary>Notifications, transitions and the calls the scripts offer to other code.</summary>
 public class OfferedTests : Play
 {
     class AdAnswers : RewardAdHandler
